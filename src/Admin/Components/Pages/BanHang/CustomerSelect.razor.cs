@@ -99,7 +99,7 @@ namespace Admin.Components.Pages.BanHang
         private List<KhachHangDTO> FilteredCustomers =>
             Customers.Where(kh =>
                 string.IsNullOrWhiteSpace(searchTerm) ||
-                kh.Ten.Contains(searchTerm, StringComparison.OrdinalIgnoreCase) ||
+                kh.HoTen.Contains(searchTerm, StringComparison.OrdinalIgnoreCase) ||
                 kh.Sdt.Contains(searchTerm)
             ).OrderByDescending(k => k.TrangThai).ToList();
 

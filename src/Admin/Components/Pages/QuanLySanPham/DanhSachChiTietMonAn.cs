@@ -746,6 +746,7 @@ using AutoMapper;
                     {
                         try
                         {
+                            item.ChiTietMonAnId = chiTiet.Id;
                             var anh = await apiService.PostAsync<Anh, Anh>("Anh", _mapper.Map<Anh>(item));
                         }
                         catch (Exception ex)

@@ -1,0 +1,8 @@
+namespace API.Models.DTO
+{
+    public class AnhDTO
+    {
+        public string DuongDan { get; set; } = "";
+        public string ChiTietMonAnId { get; set; } = "";
+    }
+}

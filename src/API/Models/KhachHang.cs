@@ -1,0 +1,7 @@
+namespace API.Models
+{
+    public class KhachHang
+    {
+        public NguoiDung? NguoiDung { get; set; }
+    }
+}

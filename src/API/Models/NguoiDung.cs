@@ -1,0 +1,7 @@
+namespace API.Models
+{
+    public class NguoiDung
+    {
+        public string Ten { get; set; } = "";
+    }
+}

@@ -1,0 +1,8 @@
+using Admin.Service.IService;
+
+namespace Admin.Service
+{
+    public class HoaDonService : IHoaDonService
+    {
+    }
+}

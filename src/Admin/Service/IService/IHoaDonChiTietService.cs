@@ -1,0 +1,6 @@
+namespace Admin.Service.IService
+{
+    public interface IHoaDonChiTietService
+    {
+    }
+}
