@@ -102,6 +102,8 @@ string.IsNullOrEmpty(TuKhoa)
         }
         void XemChiTiet(string hoaDonId)
         {
+            selectedHoaDon = DanhSachHoaDon.FirstOrDefault(hd => hd.Id == hoaDonId);
+            selectedChiTiet = ChiTietTheoHoaDon.GetValueOrDefault(hoaDonId) ?? new List<HoaDonChiTiet>();
         }
     }
 }
