@@ -27,6 +27,12 @@ app.MapGet("KhachHang", (Store s) => s.KhachHangs);
 app.MapGet("MonAn", (Store s) => s.MonAns.Select(s.Join));
 app.MapGet("MonAn/{id}", (Store s, string id) =>
     s.MonAns.Find(m => m.Id == id) is { } m ? Results.Ok(s.Join(m)) : Results.NotFound());
+app.MapPost("MonAn", (Store s, MonAnDTO m) =>
+{
+    m.Id = "MA" + (s.MonAns.Count + 1).ToString("D3");
+    s.MonAns.Add(m);
+    return s.Join(m);
+});
 app.MapPut("MonAn", (Store s, MonAnDTO m) => Store.Replace(s.MonAns, x => x.Id == m.Id, m));
 
 // The site posts and puts ChiTietMonAn; it has the same fields as the DTO that GET returns
