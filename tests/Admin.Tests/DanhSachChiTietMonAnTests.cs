@@ -37,26 +37,27 @@ public class DanhSachChiTietMonAnTests : SiteTest
         Assert.Equal("Khô gà lá chanh", Data.MonAns[0].Ten);
     }
 
-    private static async Task FillVariant(IRenderedComponent<DanhSachChiTietMonAn> cut, string kichCo, string soluong)
+    // "Thêm chi tiết": the form filled with one photo, then submitted
+    private async Task AddVariant(IRenderedComponent<DanhSachChiTietMonAn> cut, string kichCo, string soluong)
     {
+        await cut.Find(".details-header button").ClickAsync(new());
+        Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
         await cut.Find("#loaivi").ChangeAsync("00000000-0000-0000-0000-000000000101");
         await cut.Find("#kichco").ChangeAsync(kichCo);
         await cut.Find("#nhacungcap").ChangeAsync("00000000-0000-0000-0000-000000000301");
         await cut.Find("#donggoi").ChangeAsync("00000000-0000-0000-0000-000000000401");
         await cut.Find("#soluong").ChangeAsync(soluong);
         await cut.Find("#gia").ChangeAsync("65000");
+        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "anh.png"));
+        Settle(cut, () => Assert.Single(cut.FindAll(".modal-body img")));
+        await cut.Find(".modal-body form").SubmitAsync(new());
     }
 
     [Fact]
     public async Task Add_a_variant_with_a_photo()
     {
         var cut = Open("MA004", 1);
-        await cut.Find(".details-header button").ClickAsync(new());
-        Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
-        await FillVariant(cut, "00000000-0000-0000-0000-000000000202", "7");
-        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "anh.png"));
-        Settle(cut, () => Assert.Single(cut.FindAll(".modal-body img")));
-        await cut.Find(".modal-body form").SubmitAsync(new());
+        await AddVariant(cut, "00000000-0000-0000-0000-000000000202", "7");
 
         Settle(cut, () => Assert.Equal(2, cut.FindAll(".detail-card").Count));
         var added = Data.ChiTietMonAns.Single(c => c.Id == "CT006");
@@ -73,12 +74,7 @@ public class DanhSachChiTietMonAnTests : SiteTest
     public async Task Same_flavour_packaging_supplier_and_size_updates_the_variant()
     {
         var cut = Open("MA001", 2);
-        await cut.Find(".details-header button").ClickAsync(new());
-        Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
-        await FillVariant(cut, "00000000-0000-0000-0000-000000000201", "12");
-        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1 }, "anh.png"));
-        Settle(cut, () => Assert.Single(cut.FindAll(".modal-body img")));
-        await cut.Find(".modal-body form").SubmitAsync(new());
+        await AddVariant(cut, "00000000-0000-0000-0000-000000000201", "12");
 
         Settle(cut, () => Assert.Equal(12, Data.ChiTietMonAns[0].Soluong));
         Assert.Equal(5, Data.ChiTietMonAns.Count);
