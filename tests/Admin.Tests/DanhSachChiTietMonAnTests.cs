@@ -1,5 +1,6 @@
 using Admin.Components.Pages.QuanLySanPham;
 using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Admin.Tests;
 
@@ -24,6 +25,8 @@ public class DanhSachChiTietMonAnTests : SiteTest
         Settle(cut, () => Assert.Equal("Khô gà cay", Data.MonAns[0].Ten));
         Assert.Equal(Guid.Parse("00000000-0000-0000-0000-000000000602"), Data.MonAns[0].ThuongHieuId);
         Assert.Contains("Chỉnh sửa", cut.Find(".edit-actions").TextContent);
+        await Task.Delay(500);
+        Assert.Contains("Cập nhật món ăn thành công!", cut.Find(".message-overlay").TextContent);
     }
 
     [Fact]
@@ -32,9 +35,16 @@ public class DanhSachChiTietMonAnTests : SiteTest
         var cut = Open("MA001", 2);
         await cut.Find(".edit-actions .btn-edit").ClickAsync(new());
         await cut.Find(".product-title-input").ChangeAsync("Tên khác");
+        await cut.Find("#thuonghieu").ChangeAsync("00000000-0000-0000-0000-000000000602");
         await cut.Find(".btn-cancel").ClickAsync(new());
         Assert.Equal("Khô gà lá chanh", cut.Find(".product-title").TextContent);
         Assert.Equal("Khô gà lá chanh", Data.MonAns[0].Ten);
+
+        // a later save keeps the brand that was cancelled
+        await cut.Find(".edit-actions .btn-edit").ClickAsync(new());
+        await cut.Find(".edit-actions .btn-save").ClickAsync(new());
+        Settle(cut, () => Assert.Contains("Cập nhật món ăn thành công!", cut.Find(".message-overlay").TextContent));
+        Assert.Equal(Guid.Parse("00000000-0000-0000-0000-000000000601"), Data.MonAns[0].ThuongHieuId);
     }
 
     // "Thêm chi tiết": the form filled with one photo, then submitted
@@ -97,6 +107,33 @@ public class DanhSachChiTietMonAnTests : SiteTest
         Settle(cut, () => Assert.Equal(4, Data.ChiTietMonAns[1].Soluong));
         Assert.Empty(Data.Anhs);
         Assert.Equal("MA001", Data.ChiTietMonAns[1].MonAnId);
+    }
+
+    [Fact]
+    public async Task A_refused_photo_is_reported_as_an_error()
+    {
+        Services.AddSingleton(Api.CreateDefaultClient(new RefuseAnh()));
+        var cut = Open("MA001", 2);
+        await cut.FindAll(".detail-card .btn-edit")[1].ClickAsync(new());
+        Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
+        cut.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[] { 1, 2, 3 }, "anh.png"));
+        Settle(cut, () => Assert.Single(cut.FindAll(".modal-body img")));
+        await cut.Find(".modal-body form").SubmitAsync(new());
+        Settle(cut, () => Assert.Contains("Lỗi khi cập nhật chi tiết!", cut.Find(".message-overlay").TextContent));
+
+        // the same through "Thêm chi tiết" onto an existing variant
+        await AddVariant(cut, "00000000-0000-0000-0000-000000000201", "12");
+        Settle(cut, () => Assert.Equal(12, Data.ChiTietMonAns[0].Soluong));
+        Assert.Contains("Lỗi khi cập nhật chi tiết!", cut.Find(".message-overlay").TextContent);
+        Assert.Empty(Data.Anhs);
+    }
+
+    private class RefuseAnh : DelegatingHandler
+    {
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken) =>
+            request.Method == HttpMethod.Post && request.RequestUri!.AbsolutePath == "/Anh"
+                ? Task.FromResult(new HttpResponseMessage(System.Net.HttpStatusCode.InternalServerError))
+                : base.SendAsync(request, cancellationToken);
     }
 
     [Fact]

@@ -576,7 +576,9 @@ using AutoMapper;
                     Id = monAn.Id,
                     Ten = monAn.Ten,
                     Mota = monAn.Mota,
-                    TrangThai = monAn.TrangThai
+                    TrangThai = monAn.TrangThai,
+                    TheLoaiId = monAn.TheLoaiId,
+                    ThuongHieuId = monAn.ThuongHieuId
                 };
             }
             // Load chi tiết
@@ -646,7 +648,9 @@ using AutoMapper;
                         Id = monAn.Id,
                         Ten = monAn.Ten,
                         Mota = monAn.Mota,
-                        TrangThai = monAn.TrangThai
+                        TrangThai = monAn.TrangThai,
+                        TheLoaiId = monAn.TheLoaiId,
+                        ThuongHieuId = monAn.ThuongHieuId
                     };
                     ShowMessage("Cập nhật món ăn thành công!", true);
                 }
@@ -669,6 +673,8 @@ using AutoMapper;
             monAn.Ten = originalMonAn.Ten;
             monAn.Mota = originalMonAn.Mota;
             monAn.TrangThai = originalMonAn.TrangThai;
+            monAn.TheLoaiId = originalMonAn.TheLoaiId;
+            monAn.ThuongHieuId = originalMonAn.ThuongHieuId;
 
         }
         isEditMode = false;
@@ -708,7 +714,7 @@ using AutoMapper;
                 var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", _mapper.Map<ChiTietMonAn>(chiTiet));
                 if (result)
                 {
-                    LoadData();
+                    await LoadData();
                     ShowMessage($"Đổi trạng thái thành công!", true);
                 }
                 else
@@ -751,13 +757,13 @@ using AutoMapper;
                         }
                         catch (Exception ex)
                         {
-
+                            result = false;
                         }
                     }
                 }
-                LoadData();
+                await LoadData();
 
-                ShowMessage("Cập nhật chi tiết thành công!", true);
+                ShowMessage(result ? "Cập nhật chi tiết thành công!" : "Lỗi khi cập nhật chi tiết!", result);
 
 
                 CloseDetailModal();
@@ -794,7 +800,7 @@ using AutoMapper;
                     ShowMessage("Thêm chi tiết thành công!", true);
 
                     CloseDetailModal();
-                    LoadData();
+                    await LoadData();
                 }
                 else
                 {
@@ -828,13 +834,13 @@ using AutoMapper;
                 }
                 catch (Exception ex)
                 {
-
+                    result = false;
                 }
             }
         }
-        LoadData();
+        await LoadData();
 
-        ShowMessage("Cập nhật chi tiết thành công!", true);
+        ShowMessage(result ? "Cập nhật chi tiết thành công!" : "Lỗi khi cập nhật chi tiết!", result);
 
 
         CloseDetailModal();
@@ -869,13 +875,16 @@ using AutoMapper;
         // Trigger UI update first to show the message
         StateHasChanged();
 
-        // Auto hide shortly after (sau khi StateHasChanged đã được gọi)
+        // Auto hide after 3 seconds (sau khi StateHasChanged đã được gọi)
         _ = Task.Run(async () =>
         {
-            await Task.Delay(100);
-            showMessage = false;
-            // Cần InvokeAsync để gọi StateHasChanged từ background thread
-            await InvokeAsync(StateHasChanged);
+            await Task.Delay(3000);
+            // Cần InvokeAsync để đổi cờ và gọi StateHasChanged từ background thread
+            await InvokeAsync(() =>
+            {
+                showMessage = false;
+                StateHasChanged();
+            });
         });
     }
     }
