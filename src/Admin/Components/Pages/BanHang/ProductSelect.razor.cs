@@ -10,7 +10,7 @@ namespace Admin.Components.Pages.BanHang
     public class ProductSelect : ComponentBase
     {
         [Inject] private IJSRuntime JS { get; set; }
-        [Inject] private IChiTietMonAnService GetChiTietMonAnService { get; set; }
+        [Inject] private IChiTietMonAnService ChiTietMonAnService { get; set; }
         [Parameter] public bool Visible { get; set; }
         [Parameter] public EventCallback<ChiTietMonAnDTO> OnAddProduct { get; set; }
         [Parameter] public EventCallback OnClose { get; set; }
@@ -141,15 +141,15 @@ namespace Admin.Components.Pages.BanHang
 
         protected override async Task OnInitializedAsync()
         {
-            Products = (await GetChiTietMonAnService.GetAll())?
+            Products = (await ChiTietMonAnService.GetAll())?
             .Where(p => p.Soluong >=1 && p.TrangThai).ToList()
             ?? new List<ChiTietMonAnDTO>();
             allDongGoi = Products.Select(p => p.NguyenLieu).Where(s => !string.IsNullOrWhiteSpace(s)).Distinct().OrderBy(s => s).ToList();
             if (allDongGoi.Count > 0) selectedDongGoi = allDongGoi[0];
         }
-        private async void ChangeQty(ChiTietMonAnDTO g, int delta)
+        private async void ChangeQty(ChiTietMonAnDTO product, int delta)
         {
-            if (delta < 0 && g.SoLuongDat <= 1)
+            if (delta < 0 && product.SoLuongDat <= 1)
             {
                 await JS.InvokeVoidAsync("Swal.fire", new
                 {
@@ -162,7 +162,7 @@ namespace Admin.Components.Pages.BanHang
                 });
                 return;
             }
-            if (delta > 0 && g.SoLuongDat >= g.Soluong)
+            if (delta > 0 && product.SoLuongDat >= product.Soluong)
             {
                 await JS.InvokeVoidAsync("Swal.fire", new
                 {
@@ -176,8 +176,8 @@ namespace Admin.Components.Pages.BanHang
                 return;
             }
 
-            g.SoLuongDat += delta;
-            g.SoLuongDat = Math.Clamp(g.SoLuongDat, 1, g.Soluong);
+            product.SoLuongDat += delta;
+            product.SoLuongDat = Math.Clamp(product.SoLuongDat, 1, product.Soluong);
             StateHasChanged();
         }
 
