@@ -1,38 +1,21 @@
-#pragma warning disable 1591
-
 namespace Admin.Components.Pages.QuanLySanPham
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
     using System.Linq.Expressions;
-    using System.Threading.Tasks;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Rendering;
-using System.Net.Http;
-using System.Net.Http.Json;
-using Microsoft.AspNetCore.Authorization;
-using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.AspNetCore.Components.Forms;
-using Microsoft.AspNetCore.Components.Routing;
-using Microsoft.AspNetCore.Components.Web;
-using Microsoft.AspNetCore.Components.Web.Virtualization;
-using Microsoft.JSInterop;
-using Admin;
-using Admin.Components;
-using System.IO;
-using System.Security.Claims;
-using Admin.Components.Layout;
-using Admin.Service.IService;
-using API.Models;
-using API.Models.DTO;
-using AutoMapper;
-    [global::Microsoft.AspNetCore.Components.LayoutAttribute(typeof(MainLayout))]
-    [global::Microsoft.AspNetCore.Components.RouteAttribute("/mon-an/{MonAnId}")]
-    public partial class DanhSachChiTietMonAn : global::Microsoft.AspNetCore.Components.ComponentBase
+    using Microsoft.AspNetCore.Components.Forms;
+    using Microsoft.AspNetCore.Components.Web;
+    using Microsoft.JSInterop;
+    using Admin.Components.Layout;
+    using Admin.Service.IService;
+    using API.Models;
+    using API.Models.DTO;
+    using AutoMapper;
+    [Layout(typeof(MainLayout))]
+    [Route("/mon-an/{MonAnId}")]
+    public partial class DanhSachChiTietMonAn : ComponentBase
     {
-        #pragma warning disable 1998
-        protected override void BuildRenderTree(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
             __builder.AddMarkupContent(0, "<link href=\"/css/DanhSachChiTietMonAn.css\" rel=\"stylesheet\">\r\n");
             __builder.OpenElement(1, "div");
@@ -518,7 +501,6 @@ using AutoMapper;
                 __builder.CloseElement();
             }
         }
-        #pragma warning restore 1998
        
     [Inject] private IChiTietMonAnService ChiTietMonAnService { get; set; }
     [Inject] private IMonAnService monAnService { get; set; }
@@ -551,8 +533,7 @@ using AutoMapper;
     private List<TheLoai> theLoaisList = new List<TheLoai>();
     private List<ThuongHieu> thuongHieusList = new List<ThuongHieu>();
 
-    // Inject
-    [Inject] private IMapper _mapper { get; set; }
+    [Inject] private IMapper Mapper { get; set; }
 
 
     protected override async Task OnInitializedAsync()
@@ -560,7 +541,6 @@ using AutoMapper;
 
         await LoadData();
     }
-    [Inject] private IJSRuntime JS { get; set; } // Inject IJSRuntime
 
 
     private async Task LoadData()
@@ -611,8 +591,8 @@ using AutoMapper;
         dongGoiList = dongGoiData ?? new List<NguyenLieu>();
         var theLoaiData = await apiService.GetAsync<List<TheLoai>>("TheLoai");
         theLoaisList = theLoaiData ?? new List<TheLoai>();
-        var ThuongHieuData = await apiService.GetAsync<List<ThuongHieu>>("ThuongHieu");
-        thuongHieusList = ThuongHieuData ?? new List<ThuongHieu>();
+        var thuongHieuData = await apiService.GetAsync<List<ThuongHieu>>("ThuongHieu");
+        thuongHieusList = thuongHieuData ?? new List<ThuongHieu>();
     }
 
     // Edit mode functions
@@ -711,11 +691,11 @@ using AutoMapper;
             try
             {
                 chiTiet.TrangThai = !chiTiet.TrangThai;
-                var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", _mapper.Map<ChiTietMonAn>(chiTiet));
+                var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", Mapper.Map<ChiTietMonAn>(chiTiet));
                 if (result)
                 {
                     await LoadData();
-                    ShowMessage($"Đổi trạng thái thành công!", true);
+                    ShowMessage("Đổi trạng thái thành công!", true);
                 }
                 else
                 {
@@ -745,7 +725,7 @@ using AutoMapper;
             {
                 // Update existing item
                 chiTiet.Id = existingChiTiet.Id;
-                var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", _mapper.Map<ChiTietMonAn>(chiTiet));
+                var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", Mapper.Map<ChiTietMonAn>(chiTiet));
                 if(chiTiet.DanhSachAnh != null)
                 {
                     foreach(var item in chiTiet.DanhSachAnh)
@@ -753,9 +733,9 @@ using AutoMapper;
                         try
                         {
                             item.ChiTietMonAnId = chiTiet.Id;
-                            var anh = await apiService.PostAsync<Anh, Anh>("Anh", _mapper.Map<Anh>(item));
+                            await apiService.PostAsync<Anh, Anh>("Anh", Mapper.Map<Anh>(item));
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             result = false;
                         }
@@ -772,7 +752,7 @@ using AutoMapper;
             {
 
                 // Add new item
-                var result = await apiService.PostAsync<ChiTietMonAn, ChiTietMonAn>("ChiTietMonAn", _mapper.Map<ChiTietMonAn>(chiTiet));
+                var result = await apiService.PostAsync<ChiTietMonAn, ChiTietMonAn>("ChiTietMonAn", Mapper.Map<ChiTietMonAn>(chiTiet));
                 if (chiTiet.DanhSachAnh != null)
                 {
                     foreach (var item in chiTiet.DanhSachAnh )
@@ -780,13 +760,13 @@ using AutoMapper;
                         try
                         {
                             item.ChiTietMonAnId = result.Id;
-                            var anh = await apiService.PostAsync<Anh, Anh>("Anh", _mapper.Map<Anh>(item));
+                            var anh = await apiService.PostAsync<Anh, Anh>("Anh", Mapper.Map<Anh>(item));
                             if(anh == null)
                             {
                                 ShowMessage("Lỗi khi thêm chi tiết!", false);
                             }    
                         }
-                        catch(Exception ex)
+                        catch(Exception)
                         {
                             throw;
                         }
@@ -823,16 +803,16 @@ using AutoMapper;
     private async Task OnChiTietEdited(ChiTietMonAnDTO chiTiet)
     {
         chiTiet.Id = editingChiTiet.Id;
-        var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", _mapper.Map<ChiTietMonAn>(chiTiet));
+        var result = await apiService.PutAsync<ChiTietMonAn>("ChiTietMonAn", Mapper.Map<ChiTietMonAn>(chiTiet));
         if (chiTiet.DanhSachAnh != null)
         {
             foreach (var item in chiTiet.DanhSachAnh)
             {
                 try
                 {
-                    var anh = await apiService.PostAsync<Anh, Anh>("Anh", _mapper.Map<Anh>(item));
+                    await apiService.PostAsync<Anh, Anh>("Anh", Mapper.Map<Anh>(item));
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     result = false;
                 }
@@ -851,10 +831,10 @@ using AutoMapper;
         {
             try
             {
-                var result = await apiService.DeleteAsync<Anh>("Anh", _mapper.Map<Anh>(item));
+                await apiService.DeleteAsync<Anh>("Anh", Mapper.Map<Anh>(item));
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
@@ -889,4 +869,3 @@ using AutoMapper;
     }
     }
 }
-#pragma warning restore 1591
