@@ -137,12 +137,12 @@ namespace Admin.Components.Pages.QuanLySanPham
 
         private async Task AddProduct()
         {
-            nav.NavigateTo("/them-mon-an", false, false);
+            nav.NavigateTo("/them-mon-an");
         }
 
         private async Task ViewProduct(string id)
         {
-            nav.NavigateTo("/mon-an/" + id, false, false);
+            nav.NavigateTo("/mon-an/" + id);
         }
 
         private async Task EditProduct(string id)
