@@ -38,8 +38,8 @@ namespace Admin.Components.Pages.DonHang
         async Task TaiLai()
         {
             var allHoaDon = await ApiService.GetAsync<List<HoaDon>>("HoaDon");
-            var AllChiTiet = await ApiService.GetAsync<List<HoaDonChiTiet>>("HoaDonChiTiet");
-            DanhSachChiTiet = AllChiTiet ?? new List<HoaDonChiTiet>();
+            var allChiTiet = await ApiService.GetAsync<List<HoaDonChiTiet>>("HoaDonChiTiet");
+            DanhSachChiTiet = allChiTiet ?? new List<HoaDonChiTiet>();
             ChiTietTheoHoaDon = DanhSachChiTiet
                 .GroupBy(ct => ct.HoaDonId)
                 .ToDictionary(g => g.Key, g => g.ToList());
