@@ -21,6 +21,8 @@ public class LoginTests : SiteTest
         var state = Services.GetRequiredService<AppStateService>();
         Assert.Equal(("Admin", "admin"), (state.CurrentRole, state.CurrentUserName));
         JSInterop.VerifyInvoke("localStorage.setItem", 3);
+        // what an earlier login stored is cleared
+        Assert.Contains(JSInterop.Invocations["localStorage.removeItem"], call => Equals(call.Arguments[0], "currentId"));
 
         LogIn("nhanvien", "nhanvien123").WaitForAssertion(() => Assert.EndsWith("/quanlysanpham", Url));
     }
@@ -30,6 +32,7 @@ public class LoginTests : SiteTest
     {
         var cut = LogIn("admin", "sai");
         cut.WaitForAssertion(() => Assert.Contains("Tài khoản hoặc mật khẩu không đúng!", cut.Markup));
+        Assert.Single(cut.Markup.Split("không đúng").Skip(1));
         Assert.Null(Services.GetRequiredService<AppStateService>().CurrentRole);
     }
 

@@ -105,7 +105,6 @@ namespace Admin.Components.Pages.Account
                 form.CloseElement();
                 form.AddMarkupContent(49, "\r\n\r\n        ");
 
-                form.AddContent(50, ErrorMessage);
                 form.AddMarkupContent(51, "\r\n        ");
                 form.AddMarkupContent(52, "<div><button class=\"login-text\" type=\"submit\">\r\n                Log in\r\n            </button></div>");
             }));
@@ -119,6 +118,7 @@ namespace Admin.Components.Pages.Account
             {
                 _hasRendered = true;
                 // Đảm bảo chỉ xóa localStorage 1 lần duy nhất khi render lần đầu
+                await JS.InvokeAsync<string>("localStorage.removeItem", "currentId");
                 await JS.InvokeAsync<string>("localStorage.removeItem", "currentRole");
                 await JS.InvokeAsync<string>("localStorage.removeItem", "currentUserName");
 
