@@ -112,7 +112,7 @@ public class DanhSachChiTietMonAnTests : SiteTest
     [Fact]
     public async Task A_refused_photo_is_reported_as_an_error()
     {
-        Services.AddSingleton(Api.CreateDefaultClient(new RefuseAnh()));
+        Services.AddSingleton(Api.CreateDefaultClient(new Answer(HttpMethod.Post, "/Anh")));
         var cut = Open("MA001", 2);
         await cut.FindAll(".detail-card .btn-edit")[1].ClickAsync(new());
         Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
@@ -128,11 +128,38 @@ public class DanhSachChiTietMonAnTests : SiteTest
         Assert.Empty(Data.Anhs);
     }
 
-    private class RefuseAnh : DelegatingHandler
+    [Fact]
+    public async Task A_new_variant_the_api_does_not_return_is_reported()
+    {
+        Services.AddSingleton(Api.CreateDefaultClient(new Answer(HttpMethod.Post, "/ChiTietMonAn", "null")));
+        var cut = Open("MA004", 1);
+        await AddVariant(cut, "00000000-0000-0000-0000-000000000202", "7");
+        Settle(cut, () => Assert.Contains("Lỗi khi thêm chi tiết!", cut.Find(".message-overlay").TextContent));
+        Assert.Empty(Data.Anhs);
+    }
+
+    [Fact]
+    public async Task A_photo_that_is_not_removed_is_reported()
+    {
+        Services.AddSingleton(Api.CreateDefaultClient(new Answer(HttpMethod.Delete, "/Anh")));
+        Data.Anhs.Add(new API.Models.Anh { DuongDan = "/uploads/cu.png", ChiTietMonAnId = "CT002" });
+        var cut = Open("MA001", 2);
+        await cut.FindAll(".detail-card .btn-edit")[1].ClickAsync(new());
+        Settle(cut, () => Assert.Equal(3, cut.FindAll("#donggoi option").Count));
+        await cut.Find(".modal-body .remove-image").ClickAsync(new());
+        await cut.Find(".modal-body form").SubmitAsync(new());
+        Settle(cut, () => JSInterop.VerifyInvoke("alert"));
+        Assert.Single(Data.Anhs);
+    }
+
+    // Answers one kind of request itself: with the body given, or else refused; the rest reach the stand-in
+    private class Answer(HttpMethod method, string path, string? body = null) : DelegatingHandler
     {
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken) =>
-            request.Method == HttpMethod.Post && request.RequestUri!.AbsolutePath == "/Anh"
-                ? Task.FromResult(new HttpResponseMessage(System.Net.HttpStatusCode.InternalServerError))
+            request.Method == method && request.RequestUri!.AbsolutePath == path
+                ? Task.FromResult(body == null
+                    ? new HttpResponseMessage(System.Net.HttpStatusCode.InternalServerError)
+                    : new HttpResponseMessage { Content = new StringContent(body, System.Text.Encoding.UTF8, "application/json") })
                 : base.SendAsync(request, cancellationToken);
     }
 
@@ -162,5 +189,16 @@ public class DanhSachChiTietMonAnTests : SiteTest
         await cut.FindAll(".detail-card .btn-delete")[0].ClickAsync(new());
         Settle(cut, () => Assert.False(Data.ChiTietMonAns[0].TrangThai));
         Settle(cut, () => Assert.Contains("Tạm dừng", cut.Find(".detail-card").TextContent));
+    }
+
+    [Fact]
+    public async Task A_refused_status_change_keeps_the_status()
+    {
+        Services.AddSingleton(Api.CreateDefaultClient(new Answer(HttpMethod.Put, "/ChiTietMonAn")));
+        JSInterop.Setup<bool>("confirm", _ => true).SetResult(true);
+        var cut = Open("MA001", 2);
+        await cut.FindAll(".detail-card .btn-delete")[0].ClickAsync(new());
+        Settle(cut, () => Assert.Contains("Lỗi khi đổi trạng thái!", cut.Find(".message-overlay").TextContent));
+        Assert.Contains("Hoạt động", cut.Find(".detail-card").TextContent);
     }
 }

@@ -699,11 +699,13 @@ namespace Admin.Components.Pages.QuanLySanPham
                 }
                 else
                 {
+                    chiTiet.TrangThai = !chiTiet.TrangThai;
                     ShowMessage("Lỗi khi đổi trạng thái!", false);
                 }
             }
             catch (Exception ex)
             {
+                chiTiet.TrangThai = !chiTiet.TrangThai;
                 ShowMessage($"Lỗi: {ex.Message}", false);
             }
         }
@@ -753,7 +755,7 @@ namespace Admin.Components.Pages.QuanLySanPham
 
                 // Add new item
                 var result = await apiService.PostAsync<ChiTietMonAn, ChiTietMonAn>("ChiTietMonAn", Mapper.Map<ChiTietMonAn>(chiTiet));
-                if (chiTiet.DanhSachAnh != null)
+                if (result != null && chiTiet.DanhSachAnh != null)
                 {
                     foreach (var item in chiTiet.DanhSachAnh )
                     {
@@ -831,12 +833,14 @@ namespace Admin.Components.Pages.QuanLySanPham
         {
             try
             {
-                await apiService.DeleteAsync<Anh>("Anh", Mapper.Map<Anh>(item));
-
+                if (!await apiService.DeleteAsync<Anh>("Anh", Mapper.Map<Anh>(item)))
+                {
+                    await JSRuntime.InvokeVoidAsync("alert", "Lỗi khi xóa ảnh!");
+                }
             }
             catch (Exception)
             {
-
+                await JSRuntime.InvokeVoidAsync("alert", "Lỗi khi xóa ảnh!");
             }
         }
 
